@@ -50,7 +50,7 @@ public class AuctionMenuScript : MonoBehaviour {
 		}
 		
 		// Only plain lands show a title; any other land type gets blank name texts.
-		if (LandsController.getCurrentLand ().type == LandTypes.LAND) {
+		if (LandsController.getCurrentLand ().type == LandScript.LandType.Land) {
 			for (int i = 0; i < landNames.Length; i++) {
 				landNames [i].text = LandsController.getCurrentLand ().title;	
 			}

@@ -158,7 +158,7 @@ public class GameMenuController : MonoBehaviour
             // Building opens only for an estate the human owns that is not mortgaged and for which
             // isUnmortgagedMonopoly holds. Any other click plays the fail sound.
             if (LandsController.instance.landObjects[landId].ownerId != PawnController.humanId ||
-                LandsController.instance.landObjects[landId].type != LandScript.LandType.Estate ||
+                LandsController.instance.landObjects[landId].type != LandScript.LandType.Land ||
                 LandsController.instance.landObjects[landId].isMortgaged ||
                 !LandsController.isUnmortgagedMonopoly(LandsController.instance.landObjects[landId]))
             {
@@ -176,7 +176,7 @@ public class GameMenuController : MonoBehaviour
             // Houses are counted over the whole group, so one house anywhere in it blocks
             // mortgaging every land of that group. Non-estate lands count 0.
             int buildAmount = 0;
-            if (LandsController.instance.landObjects[landId].type == LandScript.LandType.Estate)
+            if (LandsController.instance.landObjects[landId].type == LandScript.LandType.Land)
             {
                 foreach (LandScript land in LandsController.getLandsByGroup(LandsController.instance.landObjects[landId].group))
                 {

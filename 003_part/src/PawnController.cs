@@ -52,6 +52,7 @@ public class PawnController : MonoBehaviour {
         Debug.Log("hard:" + GameManager.instance.hardness);
         Debug.Log("players:" + GameManager.instance.numberOfPlayers);
         Debug.Log("rent in jain:" + GameManager.instance.rentInJail);
+        getCurrentPlayer().infoPanel.setTurnStarted();
         doNextRoll();
     }
 

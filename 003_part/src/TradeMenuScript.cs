@@ -225,7 +225,7 @@ public class TradeMenuScript : MonoBehaviour {
                     // answer leaves the menu open with no change.
                     TradeOffer.Answer answer = PawnController.instance.pawns[opponentId].getModel().reviewOffer(offer);
 
-                    if(answer == TradeOffer.Answer.AGREE) {
+                    if(answer == TradeOffer.Answer.YES) {
                         offer.apply();
                         GameMenuController.instance.popups.tradeMenu.SetActive(false);
                         TimerUtil.release();
