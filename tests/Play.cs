@@ -62,4 +62,37 @@ static class Play {
 		TextMesh mesh = go.GetComponent<TextMesh> ();
 		return mesh != null ? mesh.text : go.GetComponent<UnityEngine.UI.Text> ().text;
 	}
+
+	/// <summary>
+	/// Scene game through the start and queue menus, with the start menu's saved settings.
+	/// </summary>
+	public static void StartGame (int seed = 1, bool keepPrefs = false) {
+		Launch ("game", seed, keepPrefs);
+		Run ("touch StartMenu_StartButton", "wait 3.5", "touch QueueMenu_OKButton", "wait 1");
+	}
+
+	public static AbstractPlayer Human {
+		get { return PawnController.getPlayer (PawnController.humanId).getModel (); }
+	}
+
+	/// <summary>
+	/// Lets the robots play until the human may roll, declining their trade offers on the way.
+	/// </summary>
+	public static void UntilHumanTurn () {
+		for (int i = 0; i < 120 && !Active ("RollButton"); i++) {
+			if (Active ("TradeMenu"))
+				Run ("touch TradeMenu_DeclineButton");
+			Run ("wait 1");
+		}
+		Assert.True (Active ("RollButton"));
+	}
+
+	/// <summary>
+	/// Walks the current player to SQUARE through the game's own move, then lets it act there.
+	/// </summary>
+	public static void WalkTo (int square) {
+		int steps = (square - PawnController.getCurrentPlayer ().getCurrentPosition () + 40) % 40;
+		PawnController.getCurrentPlayer ().StartCoroutine ("goTo", square);
+		Run ("wait " + (steps * 0.25f + 0.5f).ToString (System.Globalization.CultureInfo.InvariantCulture));
+	}
 }
