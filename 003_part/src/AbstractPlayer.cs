@@ -261,8 +261,9 @@ public abstract class AbstractPlayer
 	{
 		if (value) {
 			// Going to jail clears the stored double-roll flag so the turn doesn't continue with
-			// another roll.
+			// another roll, and starts a new count of jail turns.
 			Registry.setInt ("isDouble", 0);
+			jailTurnCount = 0;
 		}
 		this.inJail = value;
 	}

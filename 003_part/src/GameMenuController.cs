@@ -279,16 +279,16 @@ public class GameMenuController : MonoBehaviour
                     playerActionButtons[i].SetActive(true);
                 }
             }
-            else if (GameManager.instance.numberOfPlayers > 2 && playerActionButtons[i].gameObject.name == "TradeButton2")
+            else if (playerActionButtons[i].gameObject.name == "TradeButton2")
             {
-                if (!PawnController.getPlayer(2).getModel().isBankrupt)
+                if (GameManager.instance.numberOfPlayers > 2 && !PawnController.getPlayer(2).getModel().isBankrupt)
                 {
                     playerActionButtons[i].SetActive(true);
                 }
             }
-            else if (GameManager.instance.numberOfPlayers > 3 && playerActionButtons[i].gameObject.name == "TradeButton3")
+            else if (playerActionButtons[i].gameObject.name == "TradeButton3")
             {
-                if (!PawnController.getPlayer(3).getModel().isBankrupt)
+                if (GameManager.instance.numberOfPlayers > 3 && !PawnController.getPlayer(3).getModel().isBankrupt)
                 {
                     playerActionButtons[i].SetActive(true);
                 }

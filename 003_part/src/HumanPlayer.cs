@@ -29,10 +29,9 @@ public class HumanPlayer : AbstractPlayer
 		} else if (land.type == LandScript.LandType.Chest || land.type == LandScript.LandType.Chance) {
 			GameMenuController.instance.popups.infoMenu.SetActive (true);
 		} else if (land.type == LandScript.LandType.GoToJail) {
-			// Jail move skips the usual turn completion and passes straight to the next player.
+			// The jail move completes the turn when the pawn reaches the jail.
 			PawnController.getPlayer (id).StartCoroutine ("goToJail");
 			setInJail (true);
-			PawnController.instance.setNextPlayer ();
 		} else {
 			PawnController.instance.turnCompleted();
 		}

@@ -38,9 +38,9 @@ public class MiniInfoScript : MonoBehaviour {
 
     public void showInfo(string text, Color color, float time) {
         CancelInvoke();
-        changeAlpha(0f);
         textMesh.text = text;
         textMesh.color = color;
+        changeAlpha(0f);
         showTime = time;
         // With the defaults alpha rises by 0.05 every 0.05 seconds, about one second from 0 to 1.
         InvokeRepeating("increaseAlpha", 0f, stepDeltaTime);

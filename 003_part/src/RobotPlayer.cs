@@ -61,7 +61,7 @@ public class RobotPlayer : AbstractPlayer
 				GameMenuController.instance.miniInfo.showInfo (type + card.text + "\n" + card.text2, Color.black, 4.0f);
 			}
 		} else if (land.type == LandScript.LandType.GoToJail) {
-			// Unlike the human path, no next player is set here.
+			// The jail move completes the turn when the pawn reaches the jail.
 			PawnController.getPlayer (id).StartCoroutine ("goToJail");
 			setInJail (true);
 		} else {
