@@ -26,7 +26,6 @@ namespace UnityEngine {
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 		public Coroutine StartCoroutine(string methodName) => Engine.StartCoroutine(this, methodName, null, false);
 		public Coroutine StartCoroutine(string methodName, object value) => Engine.StartCoroutine(this, methodName, value, true);
-		public void StopAllCoroutines() => Engine.StopCoroutines(this);
 
 		public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation(this, methodName, Time.time + time, -1));
 		public void InvokeRepeating(string methodName, float time, float repeatRate) =>

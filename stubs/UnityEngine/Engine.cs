@@ -353,7 +353,6 @@ namespace UnityEngine {
 				if (!go.destroyed && go.transform._parent == null && !go.keep) DestroyNow(go);
 			Compact();
 			Application.loadedLevel = index;
-			Application.loadedLevelName = scenes[index].Key;
 			building = true;
 			try {
 				scenes[index].Value();
@@ -509,7 +508,6 @@ namespace UnityEngine {
 			Time.timeScale = 1;
 			Application.targetFrameRate = -1;
 			Application.loadedLevel = 0;
-			Application.loadedLevelName = "";
 			Host.quitRequested = false;
 			random = new System.Random(seed);
 		}

@@ -146,11 +146,8 @@ namespace UnityEngine {
 
 		public static Color red => new Color(1, 0, 0);
 		public static Color green => new Color(0, 1, 0);
-		public static Color blue => new Color(0, 0, 1);
 		public static Color white => new Color(1, 1, 1);
 		public static Color black => new Color(0, 0, 0);
-		public static Color yellow => new Color(1, 0.92156863f, 0.015686275f);
-		public static Color gray => new Color(0.5f, 0.5f, 0.5f);
 		public static Color clear => new Color(0, 0, 0, 0);
 
 		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
@@ -185,8 +182,6 @@ namespace UnityEngine {
 		// Math.Round rounds halves to even, as Unity's does.
 		public static int RoundToInt(float f) => (int)Math.Round(f);
 		public static float Round(float f) => (float)Math.Round(f);
-		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
-		public static int FloorToInt(float f) => (int)Math.Floor(f);
 		public static float Min(float a, float b) => a < b ? a : b;
 		public static int Min(int a, int b) => a < b ? a : b;
 		public static float Max(float a, float b) => a > b ? a : b;

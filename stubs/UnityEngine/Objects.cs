@@ -157,7 +157,6 @@ namespace UnityEngine {
 
 		internal Transform root => _parent == null ? this : _parent.root;
 		public int childCount => children.Count;
-		public Transform GetChild(int index) => children[index];
 
 		// A direct child by name (inactive ones too); "a/b" walks down.
 		public Transform Find(string name) {

@@ -17,7 +17,6 @@ namespace UnityEngine {
 	public struct Touch {
 		public Vector2 position { get; set; }
 		public TouchPhase phase { get; set; }
-		public int fingerId { get; set; }
 	}
 
 	public enum KeyCode {
@@ -36,10 +35,9 @@ namespace UnityEngine {
 		public static int touchCount => touches.Count;
 		public static Touch GetTouch(int index) => touches[index];
 		public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
-		public static bool GetKey(KeyCode key) => keys.Contains(key);
 		public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0;
 
-		internal static void AddTouch(Vector2 p) => nextTouches.Add(new Touch { position = p, phase = TouchPhase.Began, fingerId = nextTouches.Count });
+		internal static void AddTouch(Vector2 p) => nextTouches.Add(new Touch { position = p, phase = TouchPhase.Began });
 		internal static void AddKey(KeyCode key) => nextKeys.Add(key);
 		internal static void SetAxis(string name, float value) => nextAxes[name] = value;
 
@@ -66,7 +64,6 @@ namespace UnityEngine {
 	public static class Application {
 		public static int targetFrameRate { get; set; } = -1;
 		public static int loadedLevel { get; internal set; }
-		public static string loadedLevelName { get; internal set; } = "";
 
 		// The load happens at the end of the frame.
 		public static void LoadLevel(int index) => Engine.RequestLoad(index, index.ToString());
@@ -112,14 +109,8 @@ namespace UnityEngine {
 			Data.TryGetValue(key, out var v) && v.Key == 'i' && int.TryParse(v.Value, out int i) ? i : defaultValue;
 		public static string GetString(string key, string defaultValue = "") =>
 			Data.TryGetValue(key, out var v) && v.Key == 's' ? v.Value : defaultValue;
-		public static bool HasKey(string key) => Data.ContainsKey(key);
 		public static void SetInt(string key, int value) => Set(key, 'i', value.ToString());
 		public static void SetString(string key, string value) => Set(key, 's', value ?? "");
-
-		public static void DeleteAll() {
-			Data.Clear();
-			Save();
-		}
 
 		static void Set(string key, char type, string value) {
 			Data[key] = new KeyValuePair<char, string>(type, value);
@@ -161,7 +152,6 @@ namespace UnityEngine {
 
 	public static class Debug {
 		public static void Log(object message) => Console.Out.WriteLine(message);
-		public static void LogWarning(object message) => Console.Out.WriteLine("Warning: " + message);
 		public static void LogError(object message) => Console.Out.WriteLine("Error: " + message);
 	}
 }
