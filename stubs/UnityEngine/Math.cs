@@ -132,7 +132,7 @@ namespace UnityEngine {
 		static float Deg(double radians) {
 			float d = (float)(radians * 180.0 / Math.PI) % 360f;
 			if (d < 0) d += 360f;
-			return d >= 359.9999f ? 0 : d;
+			return d >= 359.9999f ? 0 : d + 0f;
 		}
 
 		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
