@@ -1,11 +1,13 @@
 // Builds the dice kit's three demo scenes as their Unity scenes would hold them. Their UI buttons
-// are `call` targets of the host (e.g. `call BGController Roll`).
+// are `call` targets of the host (e.g. `call BGController Roll`). The kit's demos are desktop
+// scenes: they run at 60 frames a second, as a desktop player does.
 using UnityEngine;
 
 public static class KitScenes {
 	static readonly int[] sixes = { 6, 6 };
 
 	public static void BoardGame () {
+		Application.targetFrameRate = 60;
 		GameObject cameraObject = Build.Obj ("Main Camera", null, new Vector3 (5, 12, -6));
 		cameraObject.transform.rotation = Quaternion.Euler (50, 0, 0);
 		cameraObject.AddComponent<Camera> ();
@@ -33,6 +35,7 @@ public static class KitScenes {
 	}
 
 	public static void TurnBased () {
+		Application.targetFrameRate = 60;
 		Build.Obj ("Main Camera", null, new Vector3 (0, 10, -10)).AddComponent<Camera> ();
 		GameObject controllerObject = Build.Obj ("TBController", null);
 		TBController controller = controllerObject.AddComponent<TBController> ();
@@ -60,6 +63,7 @@ public static class KitScenes {
 	}
 
 	public static void SelectRoll () {
+		Application.targetFrameRate = 60;
 		GameObject controllerObject = Build.Obj ("SCController", null);
 		SCController controller = controllerObject.AddComponent<SCController> ();
 		controller.selectionMenu = Build.Obj ("SelectionMenu", null);

@@ -20,8 +20,8 @@ public class KitTests {
 
 	[Fact]
 	public void BoardGameRollWalksTheTokenTheTotal () {
-		Play.Launch ("BoardGame", 3);
-		Play.Run ("call BGController Roll", "wait 16");
+		Play.Launch ("BoardGame", 12);
+		Play.Run ("call BGController Roll", "wait 10");
 		int total = Total ();
 		Assert.Equal (2, Rolled ().Count);
 		Assert.InRange (total, 2, 12);
