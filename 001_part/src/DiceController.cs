@@ -8,7 +8,7 @@ public class DiceController : MonoBehaviour {
 	public Material[] materials; //index is the colour code
 	public GameObject receiver; //gets RollComplete
 	public bool reportDoubles; //send a Vector2 (total, 1 on a double) instead of the total
-	public float spacing = 3;
+	const float spacing = 3; //between dice in a row
 	List<Dice> dice = new List<Dice>();
 
 	/// <summary>
