@@ -451,7 +451,12 @@ public class GamePlayerTests {
 		Play.Run ("touch 1", "key Escape");
 		Assert.False (Play.Active ("PauseMenu"));
 		Assert.Equal ("buttonClickFail", Played ());
-		Play.Run ("touch LandInfoMenu_CloseButton", "touch PauseButton", "key Escape");
+		Play.Run ("touch LandInfoMenu_CloseButton");
+		Play.WalkTo (4);
+		Play.Run ("key Escape");
+		Assert.False (Play.Active ("PauseMenu"));
+		Assert.Equal ("buttonClickFail", Played ());
+		Play.Run ("touch ChanceMenu_OKButton", "touch PauseButton", "key Escape");
 		Assert.False (Play.Active ("PauseMenu"));
 		Play.Run ("touch PauseButton", "touch PauseButton");
 		Assert.False (Play.Active ("PauseMenu"));

@@ -359,7 +359,7 @@ public class GameMenuController : MonoBehaviour
         {
             return true;
         }
-        if (popups.landInfoMenu.activeSelf)
+        if (popups.infoMenu.activeSelf)
         {
             return true;
         }
