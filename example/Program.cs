@@ -49,12 +49,18 @@ public static class Program {
 		string[] words = line.Split ((char[])null, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0)
 			return;
+		// A name runs to the end of the line; for touch, up to a trailing number.
+		string name = string.Join (" ", words, 1, words.Length - 1);
+		float dx;
 		switch (words [0]) {
 		case "touch":
-			Touch (words [1], words.Length > 2 ? Number (words [2]) : 0);
+			if (words.Length > 2 && float.TryParse (words [words.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out dx))
+				Touch (string.Join (" ", words, 1, words.Length - 2), dx);
+			else
+				Touch (name, 0);
 			break;
 		case "click":
-			GameObject clicked = Active (words [1]);
+			GameObject clicked = Active (name);
 			if (clicked != null)
 				Host.SendMessage (clicked, "OnMouseDown");
 			Host.Frame ();
@@ -86,11 +92,11 @@ public static class Program {
 			break;
 		case "show":
 			if (words.Length > 1) {
-				GameObject shown = Find (words [1]);
+				GameObject shown = Find (name);
 				if (shown == null)
-					Console.WriteLine (words [1] + ": none");
+					Console.WriteLine (name + ": none");
 				else
-					Console.WriteLine (words [1] + ": active " + shown.activeInHierarchy + ", position " + shown.transform.position + ", rotation " + shown.transform.eulerAngles);
+					Console.WriteLine (name + ": active " + shown.activeInHierarchy + ", position " + shown.transform.position + ", rotation " + shown.transform.eulerAngles);
 			} else {
 				foreach (string text in Texts ())
 					Console.WriteLine (text);
@@ -103,7 +109,8 @@ public static class Program {
 	}
 
 	/// <summary>
-	/// Every visible text of the active objects as "NAME: text", newlines as \n.
+	/// Every visible text of the active objects as "NAME: text", newlines as \n (faded ones left
+	/// out), then each die in play as "die NAME: the value on top" (0 while it rolls).
 	/// </summary>
 	public static List<string> Texts () {
 		List<string> texts = new List<string> ();
@@ -112,27 +119,33 @@ public static class Program {
 				continue;
 			TextMesh mesh = go.GetComponent<TextMesh> ();
 			MeshRenderer renderer = go.GetComponent<MeshRenderer> ();
-			if (mesh != null && (renderer == null || renderer.enabled))
+			if (mesh != null && (renderer == null || renderer.enabled) && mesh.color.a > 0)
 				texts.Add (go.name + ": " + mesh.text.Replace ("\n", "\\n"));
 			UnityEngine.UI.Text ui = go.GetComponent<UnityEngine.UI.Text> ();
 			if (ui != null)
 				texts.Add (go.name + ": " + ui.text.Replace ("\n", "\\n"));
 		}
+		foreach (GameObject go in Host.Objects)
+			if (go.activeInHierarchy && go.GetComponent<Dice> () != null)
+				texts.Add ("die " + go.name + ": " + go.GetComponent<Dice> ().roll);
 		foreach (KeyValuePair<string, string> label in Host.GuiLabels)
 			texts.Add (label.Key + ": " + label.Value.Replace ("\n", "\\n"));
 		return texts;
 	}
 
 	/// <summary>
-	/// A touch that begins on NAME, DX world units right of its centre, at the screen point of
-	/// the camera that sees it there; then one frame runs.
+	/// A touch that begins on an active object NAME with an enabled collider, DX world units right
+	/// of its centre, at the screen point of the first camera whose ray hits one there; then one
+	/// frame runs.
 	/// </summary>
 	static void Touch (string name, float dx) {
-		GameObject target = Active (name);
-		if (target != null) {
-			foreach (GameObject go in Host.Objects) {
-				Camera camera = go.GetComponent<Camera> ();
-				if (camera == null || !camera.enabled || !go.activeInHierarchy)
+		foreach (GameObject go in Host.Objects) {
+			Camera camera = go.GetComponent<Camera> ();
+			if (camera == null || !camera.enabled || !go.activeInHierarchy)
+				continue;
+			foreach (GameObject target in Host.Objects) {
+				Collider collider = target.GetComponent<Collider> ();
+				if (target.name != name || !target.activeInHierarchy || collider == null || !collider.enabled)
 					continue;
 				Vector3 screen = camera.WorldToScreenPoint (target.transform.position + camera.transform.right * dx);
 				RaycastHit hit;

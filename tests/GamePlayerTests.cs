@@ -237,8 +237,9 @@ public class GamePlayerTests {
 		Play.Run ("touch MortgageMenu_UnmortgageButton");
 		Assert.False (Land (1).isMortgaged);
 		Assert.Equal (14970, Play.Human.getCash ());
-		Play.Run ("touch MortgageFinishButton");
+		Play.Run ("touch MortgageFinishButton", "touch 1");
 		Assert.True (Play.Active ("MortgageButton"));
+		Assert.True (Play.Active ("LandInfoMenu"));
 	}
 
 	[Fact]
@@ -504,7 +505,7 @@ public class GamePlayerTests {
 		Assert.True (mini.color.a < 0.5f);
 		Assert.True (card.GetComponent<MeshRenderer> ().enabled);
 		Play.Run ("wait 3.5");
-		Assert.True (mini.color.a <= 0);
+		Assert.DoesNotContain ("InfoPanel0_MiniInfo: -0.60M", Program.Texts ());
 		Assert.Equal (0.5f, card.localScale.x, 3);
 		Assert.Equal (0f, card.position.z, 3);
 		robot.buy (600, 1);

@@ -22,7 +22,10 @@ public class KitTests {
 	public void BoardGameRollWalksTheTokenTheTotal () {
 		Play.Launch ("BoardGame", 12);
 		Play.Run ("call BGController Roll", "wait 10");
-		int total = Total ();
+		int total = 0;
+		foreach (string text in Program.Texts ())
+			if (text.StartsWith ("die "))
+				total += int.Parse (text.Substring (text.LastIndexOf (' ') + 1));
 		Assert.Equal (2, Rolled ().Count);
 		Assert.InRange (total, 2, 12);
 		Assert.Equal (total, Play.Get<BGPlayer> ("Token").curPos);
@@ -112,24 +115,26 @@ public class KitTests {
 	}
 
 	[Fact]
-	public void ADieLandingPlaysItsSoundByImpact () {
+	public void ADieLandingPlaysItsSoundByTheSpeedOfItsFall () {
 		Play.Launch ("BoardGame", 4);
-		Play.Run ("call BGController Roll", "wait 2");
-		List<Dice> dice = Rolled ();
-		AudioSource played = null;
-		foreach (Dice die in dice)
-			if (die.GetComponent<AudioSource> ().playCount > 0)
-				played = die.GetComponent<AudioSource> ();
-		Assert.NotNull (played);
+		Play.Run ("call BGController Roll");
+		Dice die = Rolled () [0];
+		AudioSource played = die.GetComponent<AudioSource> ();
+		float speed = 0;
+		for (int i = 0; i < 300 && played.playCount == 0; i++) {
+			speed = 9.81f / Application.targetFrameRate - die.GetComponent<Rigidbody> ().velocity.y;
+			Play.Run ("wait 0.01");
+		}
 		Assert.Equal ("DiceHit", played.clip.name);
-		Assert.InRange (played.volume, 0.2f / 5, 1f);
+		Assert.Equal (Mathf.Min (speed / 5, die.GetComponent<SoundFX> ().defaultVolume), played.volume, 3);
 	}
 
 	[Fact]
 	public void ChangeSceneLoadsEachKitScene () {
 		Play.Launch ("BoardGame");
-		Play.Run ("call BGController ChangeScene 2");
+		Play.Run ("call BGController ChangeScene 2", "call TBController Roll", "wait 3");
 		Assert.Equal (2, Application.loadedLevel);
+		Assert.NotEqual ("", Play.Text ("Player1Roll"));
 		Assert.NotNull (Play.Obj ("TBController"));
 		Assert.Null (Play.Obj ("BGController"));
 		Play.Run ("call TBController ChangeScene 3");

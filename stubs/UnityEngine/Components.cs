@@ -30,8 +30,6 @@ namespace UnityEngine {
 
 	public class Collision {
 		public Vector3 relativeVelocity { get; internal set; }
-		public Collider collider { get; internal set; }
-		public GameObject gameObject { get; internal set; }
 	}
 
 	public struct RaycastHit {

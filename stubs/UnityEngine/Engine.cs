@@ -368,7 +368,9 @@ namespace UnityEngine {
 
 		internal static float FrameLength => Application.targetFrameRate > 0 ? 1f / Application.targetFrameRate : 1f / 30;
 
-		internal static void Frame() {
+		// True when a script's scene load ran at its end.
+		internal static bool Frame() {
+			bool loaded = false;
 			frame++;
 			Time.deltaTime = FrameLength * Time.timeScale;
 			Time.time += Time.deltaTime;
@@ -406,10 +408,12 @@ namespace UnityEngine {
 					int index = pendingLoad;
 					pendingLoad = -1;
 					LoadNow(index);
+					loaded = true;
 				}
 			} finally {
 				Input.EndFrame();
 			}
+			return loaded;
 		}
 
 		static void Pass(string message) {
@@ -447,7 +451,8 @@ namespace UnityEngine {
 				if (support == null || p.y - half > top) continue;
 				p.y = top + half;
 				t.position = p;
-				body.gameObject.SendMessage("OnCollisionEnter", new Collision { relativeVelocity = v, collider = support, gameObject = support.gameObject });
+				// The support rests, so the relative velocity is its zero velocity less the body's.
+				body.gameObject.SendMessage("OnCollisionEnter", new Collision { relativeVelocity = Vector3.zero - v });
 				List<Collider> triggers = new List<Collider>();
 				foreach (Collider c in body.GetComponentsInChildren<Collider>())
 					if (c.isTrigger && c.enabled && c.gameObject != body.gameObject) triggers.Add(c);

@@ -27,13 +27,17 @@ namespace UnityEngine {
 			Engine.LoadNow(index);
 		}
 
-		public static void Frame() => Engine.Frame();
+		// One frame; when a script loaded a scene in it, the new scene's first frame (its Start)
+		// runs too, as the player does before the scene takes input.
+		public static void Frame() {
+			if (Engine.Frame()) Engine.Frame();
+		}
 
 		// Frames for that much game time at 1/targetFrameRate each (timeScale aside, so it ends while paused).
 		public static void Wait(float seconds) {
 			int frames = (int)Math.Ceiling(seconds / Engine.FrameLength - 1e-4);
 			for (int i = 0; i < frames; i++)
-				Engine.Frame();
+				Frame();
 		}
 
 		// Input for the next frame only.
