@@ -194,27 +194,24 @@ public static class GameScene {
 
 	static void Cards () {
 		ChanceController chance = Make.Obj ("ChanceController", null).AddComponent<ChanceController> ();
-		chance.chances = new ChanceController.Card[] {
-			Money ("Bank pays you a dividend", "Collect 1.50M", 1500, 0),
-			Money ("Speeding fine", "Pay 0.50M", -500, 0),
-			Money ("You are elected chairman", "Pay each player 0.20M", 0, 200),
-			Money ("Your shares pay out", "Collect 0.20M from each player", 0, -200),
-			Jail ("Get out of jail free", "Keep this card until needed", true),
-			Jail ("Go to jail", "Go directly to jail", false),
-			Move ("Go forward 3 squares", string.Empty, 3, 0, false),
-			Move ("Advance to Start", "Collect 2.00M", 0, 0, false),
-			Move ("Advance to Transport 2", "Pay the owner double rent", 0, 15, true)
-		};
-		chance.chests = new ChanceController.Card[] {
-			Money ("Bank error in your favour", "Collect 1.50M", 1500, 0),
-			Money ("Doctor's fee", "Pay 0.50M", -500, 0),
-			Money ("You pay the street party", "Pay each player 0.20M", 0, 200),
-			Money ("It is your birthday", "Collect 0.20M from each player", 0, -200),
-			Jail ("Get out of jail free", "Keep this card until needed", true),
-			Jail ("Go to jail", "Go directly to jail", false),
-			Move ("Go forward 3 squares", string.Empty, 3, 0, false),
-			Move ("Advance to Start", "Collect 2.00M", 0, 0, false),
-			Move ("Advance to Transport 1", "Pay the owner double rent", 0, 5, true)
+		chance.chances = Deck (2, 15);
+		chance.chests = Deck (1, 5);
+	}
+
+	/// <summary>
+	/// One card of each kind; the last one moves to TRANSPORT (square SQUARE) for double rent.
+	/// </summary>
+	static ChanceController.Card[] Deck (int transport, int square) {
+		return new ChanceController.Card[] {
+			Money ("The bank pays you", "Collect 1.50M", 1500, 0),
+			Money ("You pay the bank", "Pay 0.50M", -500, 0),
+			Money ("You pay each player", "Pay each player 0.20M", 0, 200),
+			Money ("Each player pays you", "Collect 0.20M from each player", 0, -200),
+			Jail ("Jail card", "Keep it to leave jail once", true),
+			Jail ("To jail", "Move to jail", false),
+			Move ("Move 3 squares on", string.Empty, 3, 0, false),
+			Move ("Move to Start", "Collect 2.00M", 0, 0, false),
+			Move ("Move to Transport " + transport, "Pay its owner double rent", 0, square, true)
 		};
 	}
 
@@ -426,7 +423,7 @@ public static class GameScene {
 		details.houseRents = new TextMesh[withHouses ? 4 : 0];
 		if (withHouses) {
 			details.housePrice = Make.Text (name + "_HousePrice", t, "-");
-			details.monopolyRent = Make.Text (name + "_MonopolyRent", t, "-");
+			details.monopolyRent = Make.Text (name + "_GroupRent", t, "-");
 			for (int i = 0; i < 4; i++)
 				details.houseRents [i] = Make.Text (name + "_House" + (i + 1) + "Rent", t, "-");
 			details.hotelRent = Make.Text (name + "_HotelRent", t, "-");

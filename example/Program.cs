@@ -62,7 +62,7 @@ public static class Program {
 		case "click":
 			GameObject clicked = Active (name);
 			if (clicked != null)
-				Host.SendMessage (clicked, "OnMouseDown");
+				clicked.SendMessage ("OnMouseDown");
 			Host.Frame ();
 			break;
 		case "mouse":

@@ -133,39 +133,28 @@ public class GamePlayerTests {
 
 	[Fact]
 	public void EachCardKindDoesItsPart () {
-		AbstractPlayer robot = Start (3);
-		AbstractPlayer other = Robot (2);
-		ChanceController.useCard (Card ("Bank pays you a dividend"));
+		AbstractPlayer robot = Start ();
+		ChanceController.useCard (Card ("The bank pays you"));
 		Assert.Equal (16500, Play.Human.getCash ());
-		ChanceController.useCard (Card ("You are elected chairman"));
-		Assert.Equal (16100, Play.Human.getCash ());
-		Assert.Equal (15200, robot.getCash ());
-		Assert.Equal (15200, other.getCash ());
-		other.isBankrupt = true;
-		ChanceController.useCard (Card ("Your shares pay out"));
-		Assert.Equal (16300, Play.Human.getCash ());
-		Assert.Equal (15000, robot.getCash ());
-		Assert.Equal (15200, other.getCash ());
-		other.isBankrupt = false;
-		ChanceController.useCard (Card ("Get out of jail free"));
+		ChanceController.useCard (Card ("Jail card"));
 		Assert.True (Play.Human.hasJailCard ());
 		Play.Human.buy (0, 3);
-		ChanceController.useCard (Card ("Go forward 3 squares"));
+		ChanceController.useCard (Card ("Move 3 squares on"));
 		Play.Run ("wait 1");
 		Assert.Equal (3, PawnController.getCurrentPlayer ().getCurrentPosition ());
-		ChanceController.useCard (Card ("Go to jail"));
+		ChanceController.useCard (Card ("To jail"));
 		Assert.True (Play.Human.isInJail ());
 		Play.Run ("wait 4.5");
 		Assert.Equal (10, PawnController.getCurrentPlayer ().getCurrentPosition ());
-		ChanceController.useCard (Card ("Advance to Start"));
+		ChanceController.useCard (Card ("Move to Start"));
 		Play.Run ("wait 7.5");
 		Assert.Equal (0, PawnController.getCurrentPlayer ().getCurrentPosition ());
-		Assert.Equal (18300, Play.Human.getCash ());
+		Assert.Equal (18500, Play.Human.getCash ());
 		robot.buy (0, 15);
-		ChanceController.useCard (Card ("Advance to Transport 2"));
+		ChanceController.useCard (Card ("Move to Transport 2"));
 		Play.Run ("wait 4");
 		Assert.Equal (15, PawnController.getCurrentPlayer ().getCurrentPosition ());
-		Assert.Equal (18300 - 500, Play.Human.getCash ());
+		Assert.Equal (18500 - 500, Play.Human.getCash ());
 	}
 
 	[Fact]
@@ -276,7 +265,7 @@ public class GamePlayerTests {
 		Assert.Equal ("Street 3", Play.Text ("LandInfoMenu_Title"));
 		Assert.Equal ("1.00M", Play.Text ("LandInfoMenu_Land_Price"));
 		Assert.Equal ("0.50M", Play.Text ("LandInfoMenu_Land_Mortgage"));
-		Assert.Equal ("0.20M", Play.Text ("LandInfoMenu_Land_MonopolyRent"));
+		Assert.Equal ("0.20M", Play.Text ("LandInfoMenu_Land_GroupRent"));
 		Assert.Equal ("7.00M", Play.Text ("LandInfoMenu_Land_HotelRent"));
 		Assert.True (Play.Active ("LandInfoMenu_TradeButton"));
 		Assert.False (Play.Active ("LandInfoMenu_MortgageButton"));

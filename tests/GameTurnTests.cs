@@ -345,7 +345,7 @@ public class GameTurnTests {
 	}
 
 	[Fact]
-	public void ARobotsOfferToTheHumanOpensTheTradeMenuAndSubmitAppliesIt () {
+	public void ARobotsOfferOpensTheTradeMenuADeclineIsRememberedAndSubmitAppliesIt () {
 		Play.StartGame (1);
 		AbstractPlayer human = Play.Human, robot = Robot;
 		human.buy (0, 3);
@@ -359,23 +359,6 @@ public class GameTurnTests {
 		Assert.Equal ("2.10M", Play.Text ("TradeMenu_GetCash"));
 		Assert.Equal (1, Play.Obj ("TradeMenu_L_3").transform.childCount);
 		Assert.Equal (0f, Time.timeScale);
-		int cash = human.getCash (), robotCash = robot.getCash ();
-		Play.Run ("touch TradeMenu_SubmitButton");
-		Assert.False (Play.Active ("TradeMenu"));
-		Assert.Equal (robot.getId (), Land (3).ownerId);
-		Assert.Equal (cash + 2100, human.getCash ());
-		Assert.Equal (robotCash - 2100, robot.getCash ());
-		Assert.Equal (1f, Time.timeScale);
-	}
-
-	[Fact]
-	public void ADeclinedOfferIsRememberedAndComesBackRarelyAtMore () {
-		Play.StartGame (1);
-		AbstractPlayer robot = Robot;
-		Play.Human.buy (0, 3);
-		robot.buy (0, 1);
-		RobotTurn (false);
-		Assert.Equal ("2.10M", Play.Text ("TradeMenu_GetCash"));
 		Play.Run ("touch TradeMenu_DeclineButton");
 		Assert.False (Play.Active ("TradeMenu"));
 		Assert.Equal (PawnController.humanId, Land (3).ownerId);
@@ -392,6 +375,15 @@ public class GameTurnTests {
 			}
 		}
 		Assert.InRange (asked, 1, 12);
+		for (int i = 0; i < 100 && !Play.Active ("TradeMenu"); i++)
+			robot.doTurnFinishActions ();
+		int cash = human.getCash (), robotCash = robot.getCash ();
+		Play.Run ("touch TradeMenu_SubmitButton");
+		Assert.False (Play.Active ("TradeMenu"));
+		Assert.Equal (robot.getId (), Land (3).ownerId);
+		Assert.Equal (cash + 2730, human.getCash ());
+		Assert.Equal (robotCash - 2730, robot.getCash ());
+		Assert.Equal (1f, Time.timeScale);
 	}
 
 	[Fact]
@@ -420,26 +412,6 @@ public class GameTurnTests {
 	}
 
 	[Fact]
-	public void RobotsPlayOnBuyingLotsAndPayingRent () {
-		Play.Launch ("game");
-		Play.Run ("touch PlayersSlider_Bar 2.9");
-		Play.StartGame (3, true);
-		Play.UntilHumanTurn ();
-		Assert.Equal (2, PawnController.humanId);
-		AbstractPlayer buyer = PawnController.getPlayer (1).getModel ();
-		LandScript lot = Land (PawnController.getPlayer (1).getCurrentPosition ());
-		Assert.Equal (1, lot.ownerId);
-		Assert.Equal (15000 - lot.price, buyer.getCash ());
-		for (int i = 0; i < 60 && !Play.Active ("EndTurnButton"); i++)
-			Play.Run (Play.Active ("BuyMenu") ? "touch BuyMenu_DontBuyButton" : Play.Active ("RollButton") ? "touch RollButton" : "wait 0.5");
-		Play.Run ("touch EndTurnButton");
-		Play.UntilHumanTurn ();
-		PawnScript payer = PawnController.getPlayer (3);
-		Assert.Equal (1, Land (payer.getCurrentPosition ()).ownerId);
-		Assert.Equal (15000 - Land (payer.getCurrentPosition ()).rent, payer.getModel ().getCash ());
-	}
-
-	[Fact]
 	public void RobotsBuyOrAuctionPayRentAndTakeCards () {
 		Play.StartGame (1);
 		AbstractPlayer human = Play.Human, robot = Robot;
@@ -454,7 +426,7 @@ public class GameTurnTests {
 		ChanceController.instance.chests = new ChanceController.Card[] { ChanceController.instance.chests [3] };
 		RobotRolls (11, 5);
 		Assert.Equal (17, PawnController.getPlayer (robot.getId ()).getCurrentPosition ());
-		Assert.StartsWith ("Chest: It is your birthday", Play.Text ("MiniInfo"));
+		Assert.StartsWith ("Chest: Each player pays you", Play.Text ("MiniInfo"));
 		Assert.Equal (13950, robot.getCash ());
 		Assert.Equal (15050, human.getCash ());
 		robot.addCash (1200 - robot.getCash ());

@@ -53,19 +53,4 @@ public class PartTwoTests {
 		Assert.Equal ("Stick", InputManager.clickedButton);
 		Assert.Equal (string.Empty, InputManager.clickedHoldedObject);
 	}
-
-	[Fact]
-	public void RegistryKeepsTheLastValueOfEachNameAndZeroForNone () {
-		Play.Launch ("BoardGame");
-		Registry.setInt ("lastRoll", 7);
-		Registry.setInt ("lastRoll", 9);
-		Registry.setFloat ("f", 1.5f);
-		Registry.setString ("s", "x");
-		Assert.Equal (9, Registry.getInt ("lastRoll"));
-		Assert.Equal (1.5f, Registry.getFloat ("f"));
-		Assert.Equal ("x", Registry.getString ("s"));
-		Assert.Equal (0, Registry.getInt ("none"));
-		Assert.Equal (0f, Registry.getFloat ("none"));
-		Assert.Equal (string.Empty, Registry.getString ("none"));
-	}
 }

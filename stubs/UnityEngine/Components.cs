@@ -16,7 +16,6 @@ namespace UnityEngine {
 		public Vector3 angularVelocity { get; set; }
 		public bool freezeRotation { get; set; }
 
-		public void AddForce(Vector3 force) => velocity += force;
 		public void AddTorque(Vector3 torque) => angularVelocity += torque;
 		public bool IsSleeping() => sleeping;
 	}
@@ -34,9 +33,6 @@ namespace UnityEngine {
 
 	public struct RaycastHit {
 		public Collider collider { get; internal set; }
-		public Vector3 point { get; internal set; }
-		public float distance { get; internal set; }
-		public Transform transform => collider ? collider.transform : null;
 	}
 
 	public static class Physics {
@@ -49,7 +45,7 @@ namespace UnityEngine {
 				float t = Engine.BoxHit(ray, c.transform.position, Engine.Abs(c.transform.lossyScale));
 				if (t < best) {
 					best = t;
-					hitInfo = new RaycastHit { collider = c, point = ray.GetPoint(t), distance = t };
+					hitInfo = new RaycastHit { collider = c };
 				}
 			}
 			return hitInfo.collider != null;
@@ -69,7 +65,6 @@ namespace UnityEngine {
 	public class Light : Behaviour { }
 
 	public class Material : Object {
-		public Color color { get; set; } = Color.white;
 		public Material() { name = ""; }
 	}
 
@@ -116,6 +111,5 @@ namespace UnityEngine {
 namespace UnityEngine.UI {
 	public class Text : Behaviour {
 		public string text { get; set; } = "";
-		public Color color { get; set; } = Color.white;
 	}
 }

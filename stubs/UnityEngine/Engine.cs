@@ -282,11 +282,6 @@ namespace UnityEngine {
 
 		internal static Object Clone(Object original) {
 			if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
-			if (!(original is GameObject) && !(original is Component)) {
-				Object copy = original.RawCopy();
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			GameObject root = CopyTree(source, null, map);

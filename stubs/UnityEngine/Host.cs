@@ -50,10 +50,5 @@ namespace UnityEngine {
 
 		// The last frame's GUI labels: (owner name, text).
 		public static List<KeyValuePair<string, string>> GuiLabels => Engine.guiLabels;
-
-		// Delivers a message now, e.g. OnMouseDown for a click.
-		public static void SendMessage(GameObject go, string method, object value = null) {
-			if (go) go.SendMessage(method, value);
-		}
 	}
 }

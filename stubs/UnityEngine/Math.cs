@@ -9,15 +9,8 @@ namespace UnityEngine {
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 
 		public static Vector2 zero => new Vector2(0, 0);
-		public static Vector2 one => new Vector2(1, 1);
-		public float magnitude => (float)Math.Sqrt(x * x + y * y);
 
-		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-		public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
-		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-		public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
-		public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
 		public static bool operator ==(Vector2 a, Vector2 b) => ((Vector3)(a - b)).sqrMagnitude < 1e-10f;
 		public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
 		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
@@ -32,16 +25,13 @@ namespace UnityEngine {
 		public float x, y, z;
 
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
 
 		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 one => new Vector3(1, 1, 1);
 		public static Vector3 up => new Vector3(0, 1, 0);
 		public static Vector3 down => new Vector3(0, -1, 0);
 		public static Vector3 forward => new Vector3(0, 0, 1);
-		public static Vector3 back => new Vector3(0, 0, -1);
 		public static Vector3 right => new Vector3(1, 0, 0);
-		public static Vector3 left => new Vector3(-1, 0, 0);
 
 		internal float this[int i] => i == 0 ? x : i == 1 ? y : z;
 		public float sqrMagnitude => x * x + y * y + z * z;
@@ -55,7 +45,6 @@ namespace UnityEngine {
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 		public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
 		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
@@ -148,7 +137,6 @@ namespace UnityEngine {
 		public static Color green => new Color(0, 1, 0);
 		public static Color white => new Color(1, 1, 1);
 		public static Color black => new Color(0, 0, 0);
-		public static Color clear => new Color(0, 0, 0, 0);
 
 		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 	}
@@ -167,37 +155,23 @@ namespace UnityEngine {
 			this.origin = origin;
 			this.direction = direction.normalized;
 		}
-
-		public Vector3 GetPoint(float distance) => origin + direction * distance;
 	}
 
 	public static class Mathf {
-		public const float PI = (float)Math.PI;
-		public const float Deg2Rad = PI / 180f;
-		public const float Rad2Deg = 180f / PI;
-
 		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
 		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
 		public static float Clamp01(float v) => Clamp(v, 0, 1);
 		// Math.Round rounds halves to even, as Unity's does.
 		public static int RoundToInt(float f) => (int)Math.Round(f);
-		public static float Round(float f) => (float)Math.Round(f);
 		public static float Min(float a, float b) => a < b ? a : b;
 		public static int Min(int a, int b) => a < b ? a : b;
 		public static float Max(float a, float b) => a > b ? a : b;
-		public static int Max(int a, int b) => a > b ? a : b;
 		public static float Abs(float f) => Math.Abs(f);
-		public static int Abs(int i) => Math.Abs(i);
-		public static float Sqrt(float f) => (float)Math.Sqrt(f);
-		public static float Sin(float f) => (float)Math.Sin(f);
-		public static float Cos(float f) => (float)Math.Cos(f);
-		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 	}
 
 	public static class Random {
 		// Max excluded; an empty range gives min.
 		public static int Range(int min, int max) => max <= min ? min : Engine.random.Next(min, max);
 		public static float Range(float min, float max) => min + (float)Engine.random.NextDouble() * (max - min);
-		public static float value => (float)Engine.random.NextDouble();
 	}
 }

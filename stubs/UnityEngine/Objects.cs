@@ -22,7 +22,6 @@ namespace UnityEngine {
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 
 		public static GameObject Instantiate(GameObject original) => (GameObject)Engine.Clone(original);
-		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original);
 		public static void Destroy(Object obj) => Engine.Destroy(obj);
 
 		public static void DontDestroyOnLoad(Object target) {
@@ -42,7 +41,6 @@ namespace UnityEngine {
 		internal readonly Transform _transform;
 		internal bool _active = true, keep;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) {
 			this.name = name;
 			_transform = new Transform { _go = this };
@@ -123,14 +121,13 @@ namespace UnityEngine {
 
 		public GameObject gameObject => _go;
 		public Transform transform => _go._transform;
-		public string tag { get => _go.tag; set => _go.tag = value; }
+		public string tag => _go.tag;
 		public override string name { get => _go.name; set => _go.name = value; }
 		internal bool Alive => !destroyed && !pending && !_go.destroyed && !_go.pending;
 
 		public T GetComponent<T>() => _go.GetComponent<T>();
 		public T GetComponentInChildren<T>(bool includeInactive = false) => _go.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _go.GetComponentsInChildren<T>(includeInactive);
-		public void SendMessage(string methodName, object value = null) => _go.SendMessage(methodName, value);
 	}
 
 	public class Transform : Component {
@@ -143,7 +140,6 @@ namespace UnityEngine {
 
 		// Setting the parent keeps the local values.
 		public Transform parent {
-			get => _parent;
 			set {
 				Transform p = value ? value : null;
 				if (ReferenceEquals(p, _parent)) return;
@@ -158,20 +154,11 @@ namespace UnityEngine {
 		internal Transform root => _parent == null ? this : _parent.root;
 		public int childCount => children.Count;
 
-		// A direct child by name (inactive ones too); "a/b" walks down.
+		// A direct child by name (inactive ones too).
 		public Transform Find(string name) {
-			Transform t = this;
-			foreach (string part in name.Split('/')) {
-				Transform next = null;
-				foreach (Transform child in t.children)
-					if (!child.destroyed && child.name == part) {
-						next = child;
-						break;
-					}
-				if (next == null) return null;
-				t = next;
-			}
-			return t;
+			foreach (Transform child in children)
+				if (!child.destroyed && child.name == name) return child;
+			return null;
 		}
 
 		Vector3 ToParent(Vector3 p) => localPosition + localRotation * Vector3.Scale(localScale, p);
@@ -193,8 +180,8 @@ namespace UnityEngine {
 			set => localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
 		}
 
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+		public Vector3 eulerAngles => rotation.eulerAngles;
+		public Vector3 localEulerAngles { set => localRotation = Quaternion.Euler(value); }
 		public Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
 		public Vector3 forward => rotation * Vector3.forward;
 		public Vector3 right => rotation * Vector3.right;

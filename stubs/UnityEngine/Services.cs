@@ -12,19 +12,14 @@ namespace UnityEngine {
 		public static float timeScale { get; set; } = 1;
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began }
 
 	public struct Touch {
 		public Vector2 position { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
-	public enum KeyCode {
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow
-	}
+	public enum KeyCode { Escape = 27 }
 
 	// What the host gave for this frame; the host's calls fill the next frame's input.
 	public static class Input {
@@ -68,7 +63,6 @@ namespace UnityEngine {
 		// The load happens at the end of the frame.
 		public static void LoadLevel(int index) => Engine.RequestLoad(index, index.ToString());
 		public static void LoadLevel(string name) => Engine.RequestLoad(Engine.scenes.FindIndex(s => s.Key == name), name);
-		public static void LoadLevelAsync(int index) => LoadLevel(index);
 		public static void LoadLevelAsync(string name) => LoadLevel(name);
 		public static void Quit() => Host.quitRequested = true;
 	}
