@@ -71,7 +71,11 @@ public static class Program {
 			Host.Frame ();
 			break;
 		case "key":
-			Host.KeyDown ((KeyCode)Enum.Parse (typeof(KeyCode), words [1], true));
+			KeyCode key;
+			if (Enum.TryParse (name, true, out key))
+				Host.KeyDown (key);
+			else
+				Console.WriteLine ("unknown key: " + name);
 			Host.Frame ();
 			break;
 		case "call":
