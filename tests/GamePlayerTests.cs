@@ -226,6 +226,9 @@ public class GamePlayerTests {
 		Play.Run ("touch MortgageMenu_UnmortgageButton");
 		Assert.False (Land (1).isMortgaged);
 		Assert.Equal (14970, Play.Human.getCash ());
+		Play.Run ("touch 1", "touch MortgageMenu_MortgageButton", "wait 2", "touch 1", "touch MortgageMenu_UnmortgageButton");
+		Assert.False (Play.Active ("MortgageMenu"));
+		Assert.Equal (14940, Play.Human.getCash ());
 		Play.Run ("touch MortgageFinishButton", "touch 1");
 		Assert.True (Play.Active ("MortgageButton"));
 		Assert.True (Play.Active ("LandInfoMenu"));

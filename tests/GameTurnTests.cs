@@ -231,11 +231,13 @@ public class GameTurnTests {
 	[Fact]
 	public void AuctionTakesTheHumansKeypadBidAndFinishSellsToTheWinner () {
 		Play.StartGame (1);
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo ("de-DE");
 		Play.Run ("touch RollButton", "wait 4", "touch BuyMenu_AuctionButton");
 		LandScript land = LandsController.getCurrentLand ();
 		Assert.Equal (land.title, Play.Text ("AuctionMenu_Page1_Title"));
 		Play.Run ("touch MoneyInput_3Button", "touch MoneyInput_DotButton", "touch MoneyInput_5Button", "touch MoneyInput_DeleteButton");
 		Assert.Equal ("3.", Play.Text ("AuctionMenu_Keypad_Value"));
+		Play.Run ("touch MoneyInput_0Button");
 		Play.Run ("touch AuctionMenu_SubmitButton");
 		Assert.True (Play.Active ("AuctionMenu_Page2"));
 		Assert.False (Play.Active ("AuctionMenu_FinishButton"));

@@ -36,14 +36,14 @@ public class KitTests {
 	}
 
 	[Fact]
-	public void BoardGameSquare41CostsAStep () {
+	public void BoardGamePassingSquare40WrapsToSquare1 () {
 		Play.Launch ("BoardGame");
 		BGPlayer token = Play.Get<BGPlayer> ("Token");
 		token.curPos = 40;
 		token.StartCoroutine (token.Move (2));
 		Play.Run ("wait 4");
-		Assert.Equal (1, token.curPos);
-		Assert.Equal (1f, token.transform.position.z, 2);
+		Assert.Equal (2, token.curPos);
+		Assert.Equal (2f, token.transform.position.z, 2);
 		Assert.Equal (0f, token.transform.position.x, 2);
 	}
 

@@ -13,12 +13,14 @@ using Xunit;
 /// </summary>
 static class Play {
 	static List<KeyValuePair<FieldInfo, object>> initial;
+	static System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
 
 	/// <summary>
 	/// A new launch: the game's statics as the first launch found them (session stores emptied),
-	/// then SCENE from the start.
+	/// the first culture, then SCENE from the start.
 	/// </summary>
 	public static void Launch (string scene, int seed = 1, bool keepPrefs = false) {
+		System.Globalization.CultureInfo.CurrentCulture = culture;
 		if (!keepPrefs)
 			PlayerPrefs.path = Path.GetTempFileName ();
 		if (initial == null) {

@@ -7,13 +7,12 @@ public class BGPlayer : MonoBehaviour {
 	public int curPos;
 
 	/// <summary>
-	/// Board of 40 squares on four sides of 10; reaching 42 wraps to square 1.
+	/// Board of 40 squares on four sides of 10; reaching 41 wraps to square 1.
 	/// </summary>
 	public IEnumerator Move(int repeat) {
 		for (int i = 0; i < repeat; i++) {
 			curPos++;
-			// Square 41 matches no side, so passing it costs a step without moving.
-			if (curPos == 42) curPos = 1;
+			if (curPos == 41) curPos = 1;
 			if (curPos < 11) {
 				// Each step is 25 frames of 0.04, so 1 unit forward with a hop.
 				for (int x = 0; x < 25; x++) {

@@ -231,13 +231,13 @@ public class BusinessConsultant {
             }
         }
 
-        int companyCount = playerModel.getOwnedCompaniesCount();
+        int transportCount = playerModel.getOwnedTransportsCount();
         if (playerModel.getCash() < 0) {
             foreach (KeyValuePair<int, LandScript> land in playerModel.getOwnedLands()) {
                 LandScript thisLand = land.Value;
                 if (!thisLand.isMortgaged) {
                     if (thisLand.type == LandScript.LandType.Transport) {
-                        if (companyCount < 4) {
+                        if (transportCount < 4) {
                             playerModel.mortgage(thisLand.id);
                         }
                     } else if (thisLand.type == LandScript.LandType.Land) {

@@ -22,7 +22,8 @@ public class CardIconScript : MonoBehaviour
 	{
 		// Starts at 8.5x size and shrinks by 6% per step back to the recorded size.
 		transform.localScale = startScale * 8.5f;
-		if (!meshRenderer.enabled) {
+		bool movedForward = !meshRenderer.enabled;
+		if (movedForward) {
 			meshRenderer.enabled = true;
 			// Moved 1 unit forward while growing in and moved back after, so show must run to its
 			// end.
@@ -32,7 +33,9 @@ public class CardIconScript : MonoBehaviour
 			transform.localScale *= 0.94f;
 			yield return new WaitForSeconds (0.01f);
 		}
-		transform.position = new Vector3 (transform.position.x, transform.position.y, transform.position.z + 1.0f);
+		if (movedForward) {
+			transform.position = new Vector3 (transform.position.x, transform.position.y, transform.position.z + 1.0f);
+		}
 		transform.localScale = startScale;
 		yield break;
 	}

@@ -137,6 +137,11 @@ public class LandScript : MonoBehaviour
 	{
 		isMortgaged = true;
 
+		// A block still flying off after an unmortgage goes now, so its pending delete can't take
+		// the new one.
+		CancelInvoke ("deleteMortgageBlock");
+		deleteMortgageBlock ();
+
 		mortgageBlock = LandsController.instance.mortgageBlock;
 		mortgageBlock = Instantiate (mortgageBlock);
 		mortgageBlock.name = id.ToString ();
@@ -198,7 +203,7 @@ public class LandScript : MonoBehaviour
 
 	public int getUnmortgagePrice ()
 	{
-		return getMortgageValue () + Mathf.RoundToInt (getMortgageValue () / 10);
+		return getMortgageValue () + Mathf.RoundToInt (getMortgageValue () / 10f);
 	}
 
 	public void deleteMortgageBlock ()

@@ -28,7 +28,7 @@ public class MoneyInputScript : MonoBehaviour {
             setup();
         } else {
             string str = StringFormatter.formatMoney(money);
-            str = str.Substring(0, str.Length - 1);
+            str = str.Substring(0, str.Length - 1).Replace(System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator, ".");
             dotExists = str.Contains(".");
             inputField.text = str;
         }
@@ -83,7 +83,7 @@ public class MoneyInputScript : MonoBehaviour {
                 InputManager.clickedButton = null;
                 if(!dotExists) {
                     numberCicked(".");
-                    dotExists = true;
+                    dotExists = inputField.text.Contains(".");
                 }
                 break;
 
@@ -143,7 +143,7 @@ public class MoneyInputScript : MonoBehaviour {
     public int getInputMoney() {
         try {
             // Text is in thousands: "1.25" gives 1250. Text that fails to parse counts as 0.
-            return Mathf.RoundToInt(float.Parse(inputField.text)*1000f);
+            return Mathf.RoundToInt(float.Parse(inputField.text, System.Globalization.CultureInfo.InvariantCulture)*1000f);
         } catch(System.Exception) {
             return 0;
         }

@@ -20,14 +20,14 @@ public class PlayerUIMessageScript : MonoBehaviour
 	public void show(string message){
 		gameObject.SetActive (true);
 		textMesh.text = message;
-		// Earlier pending hide calls are not cancelled, so a previous message's timer can hide
-		// this one early.
+		CancelInvoke ("hide");
 		Invoke ("hide", 2.0f);
 	}
 	
 	public void show(string message, float showingTime){
 		gameObject.SetActive (true);
 		textMesh.text = message;
+		CancelInvoke ("hide");
 		Invoke ("hide", showingTime);
 	}
 
@@ -37,6 +37,7 @@ public class PlayerUIMessageScript : MonoBehaviour
 		textMesh.text = message;
 		// Colour persists; later show calls without a colour keep this one.
 		textMesh.color = color;
+		CancelInvoke ("hide");
 		Invoke ("hide", 2.0f);
 	}
 

@@ -167,6 +167,7 @@ public class TradeOffer
 		foreach (KeyValuePair<int, int> entry in aCards) {
 			result = result + entry.Key + "-";
 		}
+		result = result + "-";
 		foreach (KeyValuePair<int, int> entry in bCards) {
 			result = result + entry.Key + "-";
 		}
