@@ -107,7 +107,7 @@ public abstract class AbstractPlayer
 		LandScript land = LandsController.instance.landObjects [landId];
 		// Lifting a mortgage costs the mortgage value plus a tenth of it, e.g. price 2000 gives
 		// 1000 + 100 = 1100.
-		addCash (-(land.getMortgageValue () + Mathf.RoundToInt (land.getMortgageValue () / 10f)));
+		addCash (-land.getUnmortgagePrice ());
 		addOwnedValue (land.getMortgageValue ());
 		land.unmortgage (id);
 	}
