@@ -348,13 +348,13 @@ public class BusinessConsultant {
 
     public void buyMoreHouses() {
         foreach (KeyValuePair<int, int> item in ownedInProgressMonopolies) {
-            bool _containsMortgaged = false;
+            bool containsMortgaged = false;
             foreach (LandScript land in LandsController.getLandsByGroup(item.Key)) {
                 if (land.isMortgaged) {
-                    _containsMortgaged = true;
+                    containsMortgaged = true;
                 }
             }
-            if (!_containsMortgaged) {
+            if (!containsMortgaged) {
                 LandScript[] lands = LandsController.getLandsByGroup(item.Key);
                 // Walks each group from its last land. Each land gets 1 or 2 buildings
                 // (Random.Range excludes its upper bound), and only while cash covers the cost.
@@ -384,20 +384,20 @@ public class BusinessConsultant {
         int receivedValue = anotherPlayerLandPrice;
         int givenValue = thisPlayerLandPrice;
 
-        float mr = 1f;
+        float ownLandRate = 1f;
 
         // The human's own land is valued less on easy difficulty and more on hard, which changes
         // how readily trades are accepted.
         if (anotherPlayerId == PawnController.humanId) {
             if (GameManager.instance.hardness == 0) {
-                mr *= 0.75f;
+                ownLandRate *= 0.75f;
             } else if (GameManager.instance.hardness != 1) {
-                mr *= 1.25f;
+                ownLandRate *= 1.25f;
             }
         }
 
         foreach (int land in offer.getCardIdsArray(playerId)) {
-            givenValue += Mathf.RoundToInt((estimateOwnLand(land) * mr));
+            givenValue += Mathf.RoundToInt((estimateOwnLand(land) * ownLandRate));
             thisPlayerLandPrice += LandsController.getLand(land).price;
         }
         foreach (int land in offer.getCardIdsArray(anotherPlayerId)) {

@@ -93,16 +93,16 @@ public class ChanceController : MonoBehaviour {
         // total, e.g. 50 to each of three others costs 150. A negative value reverses the
         // direction.
         if (cardObject.othersMoney != 0) {
-            int skipCount = 0;
+            int receiverCount = 0;
             for (int i = 0; i < GameManager.instance.numberOfPlayers; i++) {
                 if (!PawnController.instance.pawns[i].getModel().isBankrupt) {
                     if (PawnController.instance.pawns[i].getModel().getId() != PawnController.getCurrentPlayer().getModel().getId()) {
                         PawnController.instance.pawns[i].getModel().addCash(cardObject.othersMoney);
-                        skipCount++;
+                        receiverCount++;
                     }
                 }
             }
-            PawnController.getCurrentPlayer().getModel().addCash(-cardObject.othersMoney * skipCount);
+            PawnController.getCurrentPlayer().getModel().addCash(-cardObject.othersMoney * receiverCount);
         }
         if (cardObject.ownMoney != 0) {
             PawnController.getCurrentPlayer().getModel().addCash(cardObject.ownMoney);

@@ -36,14 +36,14 @@ public class PawnController : MonoBehaviour {
         }
         // Panels are assigned starting from the human, so panel 0 always shows the human and the
         // rest follow in seat order, wrapping around.
-        int pn = humanId;
+        int playerId = humanId;
         for (int i = 0; i < GameManager.instance.numberOfPlayers; i++) {
-            infoPanels[i].activate(pn);
-            pawns[pn].infoPanel = infoPanels[i];
-            pawns[pn].getModel().refreshInfoPanelTexts();
-            pn++;
-            if (pn >= GameManager.instance.numberOfPlayers) {
-                pn = 0;
+            infoPanels[i].activate(playerId);
+            pawns[playerId].infoPanel = infoPanels[i];
+            pawns[playerId].getModel().refreshInfoPanelTexts();
+            playerId++;
+            if (playerId >= GameManager.instance.numberOfPlayers) {
+                playerId = 0;
             }
         }
     }

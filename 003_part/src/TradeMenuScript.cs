@@ -81,19 +81,19 @@ public class TradeMenuScript : MonoBehaviour {
             // check or status mark left from an earlier opening, is destroyed so marks are never
             // duplicated.
             if(name.Length>12 && name.Substring(0, 12) == "TradeMenu_L_") {
-                int getId;
-                if(int.TryParse(name.Substring(12), out getId)) {
+                int landId;
+                if(int.TryParse(name.Substring(12), out landId)) {
                     // Only lands the human owns stay visible on the left; the rest are hidden but
                     // kept for later openings.
-                    if(LandsController.getLand(getId).ownerId == PawnController.humanId) {
+                    if(LandsController.getLand(landId).ownerId == PawnController.humanId) {
                         cardObj.SetActive(true);
-                        if(offer.getCards(PawnController.humanId).ContainsKey(getId)) {
+                        if(offer.getCards(PawnController.humanId).ContainsKey(landId)) {
                             addMark(true, cardObj.transform);
                         }
-                        if(LandsController.getLand(getId).isMortgaged) {
+                        if(LandsController.getLand(landId).isMortgaged) {
                             addMortgagedMark(cardObj.transform);
                         }
-                        if(LandsController.getLand(getId).houseCount>0) {
+                        if(LandsController.getLand(landId).houseCount>0) {
                             addHousedMark(cardObj.transform);
                         }
                         
@@ -113,18 +113,18 @@ public class TradeMenuScript : MonoBehaviour {
             GameObject cardObj = card.gameObject;
             string name = cardObj.name;
             if(name.Length>12 && name.Substring(0, 12) == "TradeMenu_R_") {
-                int getId;
-                if(int.TryParse(name.Substring(12), out getId)) {
+                int landId;
+                if(int.TryParse(name.Substring(12), out landId)) {
                     // The right panel mirrors the left one for lands the opponent owns.
-                    if(LandsController.getLand(getId).ownerId == opponentId) {
+                    if(LandsController.getLand(landId).ownerId == opponentId) {
                         cardObj.SetActive(true);
-                        if(offer.getCards(opponentId).ContainsKey(getId)) {
+                        if(offer.getCards(opponentId).ContainsKey(landId)) {
                             addMark(false, cardObj.transform);
                         }
-                        if(LandsController.getLand(getId).isMortgaged) {
+                        if(LandsController.getLand(landId).isMortgaged) {
                             addMortgagedMark(cardObj.transform);
                         }
-                        if(LandsController.getLand(getId).houseCount>0) {
+                        if(LandsController.getLand(landId).houseCount>0) {
                             addHousedMark(cardObj.transform);
                         }
                     } else {
@@ -149,15 +149,15 @@ public class TradeMenuScript : MonoBehaviour {
                 InputManager.clickedButton.Substring(0, 12) == "TradeMenu_R_") {
 
                 SoundEffects.playSound(SoundEffects.instance.buttonClick);
-                int getId;
+                int landId;
                 bool isLeft = true;
 
                 if(InputManager.clickedButton.Substring(0, 12) == "TradeMenu_R_") {
                     isLeft = false;
                 }
 
-                if(int.TryParse(InputManager.clickedButton.Substring(12), out getId)) {
-                    cardClickEvent(getId, isLeft);
+                if(int.TryParse(InputManager.clickedButton.Substring(12), out landId)) {
+                    cardClickEvent(landId, isLeft);
                 }
             }
         }
@@ -329,12 +329,12 @@ public class TradeMenuScript : MonoBehaviour {
     }
 
     void addMortgagedMark(Transform parent) {
-        GameObject housedMark = Instantiate(mortgagedPrefab);
-        housedMark.gameObject.name = "Mortgaged";
-        housedMark.transform.parent = parent;
-        housedMark.transform.localPosition = new Vector3(0, 0, -0.1f);
-        housedMark.transform.localScale = new Vector3(1, 1, 1);
-        housedMark.SetActive(true);
+        GameObject mortgagedMark = Instantiate(mortgagedPrefab);
+        mortgagedMark.gameObject.name = "Mortgaged";
+        mortgagedMark.transform.parent = parent;
+        mortgagedMark.transform.localPosition = new Vector3(0, 0, -0.1f);
+        mortgagedMark.transform.localScale = new Vector3(1, 1, 1);
+        mortgagedMark.SetActive(true);
     }
 
     /// <summary>
