@@ -89,7 +89,7 @@ public class BusinessConsultant {
             if (monopolyActionCount > 0) continue;
             TradeOffer offer = new TradeOffer(item.Value.ownerId, playerId);
             offer.setCash(playerId, estimateOpponentsLand(item.Value.id, item.Value.ownerId));
-            offer.getCards(item.Value.ownerId).Add(item.Value.id, (int)item.Value.id);
+            offer.getCards(item.Value.ownerId).Add(item.Value.id, item.Value.id);
             // An offer the player cannot afford is skipped and the next candidate is tried.
             if (offer.getCash(playerId) > playerModel.getCash()) {
                 continue;
@@ -108,7 +108,7 @@ public class BusinessConsultant {
                     if (isNeededSameOfferAgain()) {
                         tradeAgreementsCount++;
                         monopolyActionCount++;
-                        offer.setCash(playerId, (int)Mathf.RoundToInt(estimateOpponentsLand(item.Value.id, item.Value.ownerId) * 1.3f));
+                        offer.setCash(playerId, Mathf.RoundToInt(estimateOpponentsLand(item.Value.id, item.Value.ownerId) * 1.3f));
                         TradeMenuScript.setup(offer, playerId);
                         GameMenuController.instance.popups.tradeMenu.SetActive(true);
                     }
@@ -128,7 +128,7 @@ public class BusinessConsultant {
             if (thisLand.ownerId != -1 && thisLand.ownerId != playerId) {
                 TradeOffer offer = new TradeOffer(thisLand.ownerId, playerId);
                 offer.setCash(playerId, estimateOpponentsLand(thisLand.id, thisLand.ownerId));
-                offer.getCards(thisLand.ownerId).Add(thisLand.id, (int)thisLand.id);
+                offer.getCards(thisLand.ownerId).Add(thisLand.id, thisLand.id);
                 // Unlike tryBuyMonopolies, an unaffordable company ends the search here.
                 if (offer.getCash(playerId) > playerModel.getCash()) {
                     return;
@@ -146,7 +146,7 @@ public class BusinessConsultant {
                         if (isNeededSameOfferAgain()) {
                             tradeAgreementsCount++;
                             companyActionCount++;
-                            offer.setCash(playerId, (int)Mathf.RoundToInt(estimateOpponentsLand(thisLand.id, thisLand.ownerId) * 1.3f));
+                            offer.setCash(playerId, Mathf.RoundToInt(estimateOpponentsLand(thisLand.id, thisLand.ownerId) * 1.3f));
                             TradeMenuScript.setup(offer, playerId);
                             GameMenuController.instance.popups.tradeMenu.SetActive(true);
                         }
@@ -167,7 +167,7 @@ public class BusinessConsultant {
             if (thisLand.ownerId != playerId && thisLand.ownerId != -1) {
                 TradeOffer offer = new TradeOffer(thisLand.ownerId, playerId);
                 offer.setCash(playerId, estimateOpponentsLand(thisLand.id, thisLand.ownerId));
-                offer.getCards(thisLand.ownerId).Add(thisLand.id, (int)thisLand.id);
+                offer.getCards(thisLand.ownerId).Add(thisLand.id, thisLand.id);
                 if (offer.getCash(playerId) > playerModel.getCash()) {
                     return;
                 }
@@ -186,7 +186,7 @@ public class BusinessConsultant {
                             if (isNeededSameOfferAgain()) {
                                 tradeAgreementsCount++;
                                 transportActionCount++;
-                                offer.setCash(playerId, (int)Mathf.RoundToInt(estimateOpponentsLand(thisLand.id, thisLand.ownerId) * 1.3f));
+                                offer.setCash(playerId, Mathf.RoundToInt(estimateOpponentsLand(thisLand.id, thisLand.ownerId) * 1.3f));
                                 TradeMenuScript.setup(offer, playerId);
                                 GameMenuController.instance.popups.tradeMenu.SetActive(true);
                             }

@@ -17,7 +17,7 @@ public class GameUIAnchor : MonoBehaviour {
     /// 16:9 screen; this assumes a view one world unit high.
     /// </summary>
     private void setup() {
-        ratio = (float)Screen.width/(float)Screen.height;
+        ratio = (float)Screen.width/Screen.height;
         if(right) {
             transform.position = new Vector3(ratio/2, transform.position.y, transform.position.z);
         }

@@ -51,8 +51,7 @@ public class LandScript : MonoBehaviour
 	public void buy (int playerId)
 	{
 		ownerId = playerId;
-		ownerMark = LandsController.instance.ownerMarks [ownerId];
-		ownerMark = Instantiate (ownerMark);
+		ownerMark = Instantiate (LandsController.instance.ownerMarks [ownerId]);
 		ownerMark.name = id.ToString ();
 		ownerMark.transform.parent = transform;
 		ownerMark.transform.localPosition = new Vector3 (0, 60, 0.02f);
@@ -79,16 +78,15 @@ public class LandScript : MonoBehaviour
 			if (hotelObject != null) {
 				Destroy (hotelObject);
 			}
-			GameObject hotelPrefab = LandsController.instance.hotelObject;
-			hotelPrefab = Instantiate (hotelPrefab);
-			hotelPrefab.name = id.ToString ();
-			hotelPrefab.transform.parent = transform;
-			hotelPrefab.transform.localPosition = new Vector3 (0f, 60, 0.346f);
-			hotelPrefab.transform.localScale = new Vector3 (35f, 170f, 25f);
-			hotelPrefab.transform.rotation = transform.rotation;
-			hotelPrefab.GetComponent<Rigidbody> ().velocity = Vector3.down * 10.0f;
-			hotelPrefab.SetActive (true);
-			hotelObject = hotelPrefab;
+			GameObject hotel = Instantiate (LandsController.instance.hotelObject);
+			hotel.name = id.ToString ();
+			hotel.transform.parent = transform;
+			hotel.transform.localPosition = new Vector3 (0f, 60, 0.346f);
+			hotel.transform.localScale = new Vector3 (35f, 170f, 25f);
+			hotel.transform.rotation = transform.rotation;
+			hotel.GetComponent<Rigidbody> ().velocity = Vector3.down * 10.0f;
+			hotel.SetActive (true);
+			hotelObject = hotel;
 		} else if (houseCount == 5 && changeValue <= -1) {// hotel to houses
 			Destroy (hotelObject);
 			for (int i = 0; i < houseCount + changeValue; i++) {
@@ -113,16 +111,15 @@ public class LandScript : MonoBehaviour
 
 	private void addHouse (int i)
 	{
-		GameObject housePrefab = LandsController.instance.houseObject;
-		housePrefab = Instantiate (housePrefab);
-		housePrefab.name = id.ToString ();
-		housePrefab.transform.parent = transform;
-		housePrefab.transform.localPosition = new Vector3 (-0.37f + i * 0.27f, 60, 0.381f);
-		housePrefab.transform.localScale = new Vector3 (25f, 125f, 20f);
-		housePrefab.transform.rotation = transform.rotation;
-		housePrefab.GetComponent<Rigidbody> ().velocity = Vector3.down * 10.0f;
-		housePrefab.SetActive (true);
-		houseObjects [i] = housePrefab;
+		GameObject house = Instantiate (LandsController.instance.houseObject);
+		house.name = id.ToString ();
+		house.transform.parent = transform;
+		house.transform.localPosition = new Vector3 (-0.37f + i * 0.27f, 60, 0.381f);
+		house.transform.localScale = new Vector3 (25f, 125f, 20f);
+		house.transform.rotation = transform.rotation;
+		house.GetComponent<Rigidbody> ().velocity = Vector3.down * 10.0f;
+		house.SetActive (true);
+		houseObjects [i] = house;
 	}
 
 	public void sell ()
@@ -142,8 +139,7 @@ public class LandScript : MonoBehaviour
 		CancelInvoke ("deleteMortgageBlock");
 		deleteMortgageBlock ();
 
-		mortgageBlock = LandsController.instance.mortgageBlock;
-		mortgageBlock = Instantiate (mortgageBlock);
+		mortgageBlock = Instantiate (LandsController.instance.mortgageBlock);
 		mortgageBlock.name = id.ToString ();
 		mortgageBlock.transform.parent = transform;
 		mortgageBlock.transform.localPosition = new Vector3 (0, 60, 0f);

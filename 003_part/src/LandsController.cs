@@ -72,12 +72,10 @@ public class LandsController : MonoBehaviour {
     }
     public static LandScript[] getTransports() {
         // Transport and company ids are fixed board positions.
-        LandScript[] landss = new LandScript[4] { getLand(5), getLand(15), getLand(25), getLand(35) };
-        return landss;
+        return new LandScript[4] { getLand(5), getLand(15), getLand(25), getLand(35) };
     }
     public static LandScript[] getCompanies() {
-        LandScript[] landss = new LandScript[2] { getLand(12), getLand(29) };
-        return landss;
+        return new LandScript[2] { getLand(12), getLand(29) };
     }
 
     /// <summary>

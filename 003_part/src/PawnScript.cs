@@ -80,7 +80,7 @@ public class PawnScript : MonoBehaviour
         repeatCount = repeat;
         // Each square is one world unit split into deltaMoveCount sub-steps, e.g. 1/6 per sub-step
         // with the default of 6.
-        deltaPosition = 1.0f / (float)deltaMoveCount;
+        deltaPosition = 1.0f / deltaMoveCount;
     }
 
     public IEnumerator move()
@@ -137,8 +137,8 @@ public class PawnScript : MonoBehaviour
             if (currentPosition == 40)
             {
                 currentPosition = 0;
-                model.addCash(2000);
-                GameMenuController.showMiniInfo("Passed Go, bonus: " + StringFormatter.formatMoney(2000));
+                model.addCash(GameManager.bonusOnPassingStart);
+                GameMenuController.showMiniInfo("Passed Go, bonus: " + StringFormatter.formatMoney(GameManager.bonusOnPassingStart));
             }
             playSound();
             float fps = (1f / Time.deltaTime) * 0;

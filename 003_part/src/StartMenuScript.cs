@@ -17,7 +17,7 @@ public class StartMenuScript : MonoBehaviour
 		numberOfPlayers.defaultValue = PlayerPrefs.GetInt("numberOfPlayers", numberOfPlayers.defaultValue);
 		hardness.defaultValue = PlayerPrefs.GetInt("hardness", hardness.defaultValue);
 		// The checkbox is saved as 1 or 0; any stored value above zero reads as true.
-		rentInJail.defaultValue = PlayerPrefs.GetInt("rentInJail", rentInJail.defaultValue ? 1 : 0) > 0 ? true : false ;
+		rentInJail.defaultValue = PlayerPrefs.GetInt("rentInJail", rentInJail.defaultValue ? 1 : 0) > 0;
 		numberOfPlayers.setup();
 		hardness.setup();
 		rentInJail.setup();
