@@ -15,11 +15,11 @@ public class AdsController : MonoBehaviour {
         if (firstObject)
         {
             firstObject = false;
-            DontDestroyOnLoad(transform.gameObject);
+            DontDestroyOnLoad(gameObject);
             return;
         }
 
-        Destroy(transform.gameObject);
+        Destroy(gameObject);
 	}
 
 	// Use this for initialization

@@ -42,7 +42,7 @@ public class BuildMenuScript : MonoBehaviour {
 		title.text = currentLand.title;
 		
 		// Stays hidden until a nonzero change is pending.
-		closeButton.gameObject.SetActive (false);
+		closeButton.SetActive (false);
 	}
 	
 	void Update () {
@@ -148,16 +148,16 @@ public class BuildMenuScript : MonoBehaviour {
 			totalLabel.text = "GET";
 			totalValue.text = StringFormatter.formatMoney (totalCost);
 			closeButtonText.text = "GET";
-			closeButton.gameObject.SetActive (true);
+			closeButton.SetActive (true);
 		} else if (totalCost < 0) {
 			totalLabel.text = "PAY";
 			totalValue.text = StringFormatter.formatMoney (totalCost * -1);
 			closeButtonText.text = "PAY";
-			closeButton.gameObject.SetActive (true);
+			closeButton.SetActive (true);
 		} else {
 			totalLabel.text = string.Empty;
 			totalValue.text = string.Empty;
-			closeButton.gameObject.SetActive (false);
+			closeButton.SetActive (false);
 		}
 	}
 	

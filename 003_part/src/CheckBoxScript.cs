@@ -24,7 +24,7 @@ public class CheckBoxScript : MonoBehaviour {
     void Start() {
         // Names are read in Start, so clicks are matched only after it runs.
         backgroundName = checkBoxBackground.gameObject.name;
-        markName = checkBoxMark.gameObject.name;
+        markName = checkBoxMark.name;
     }
 
     /// <summary>

@@ -265,28 +265,28 @@ public class GameMenuController : MonoBehaviour
             // Trade buttons are matched by name and switched on only for players who are not
             // bankrupt. This method never switches a button off, so a button stays hidden only if
             // it was already hidden.
-            if(playerActionButtons[i].gameObject.name == "TradeButton0")
+            if(playerActionButtons[i].name == "TradeButton0")
             {
                 if (!PawnController.getPlayer(0).getModel().isBankrupt)
                 {
                     playerActionButtons[i].SetActive(true);
                 }
             }
-            else if (playerActionButtons[i].gameObject.name == "TradeButton1")
+            else if (playerActionButtons[i].name == "TradeButton1")
             {
                 if (!PawnController.getPlayer(1).getModel().isBankrupt)
                 {
                     playerActionButtons[i].SetActive(true);
                 }
             }
-            else if (playerActionButtons[i].gameObject.name == "TradeButton2")
+            else if (playerActionButtons[i].name == "TradeButton2")
             {
                 if (GameManager.instance.numberOfPlayers > 2 && !PawnController.getPlayer(2).getModel().isBankrupt)
                 {
                     playerActionButtons[i].SetActive(true);
                 }
             }
-            else if (playerActionButtons[i].gameObject.name == "TradeButton3")
+            else if (playerActionButtons[i].name == "TradeButton3")
             {
                 if (GameManager.instance.numberOfPlayers > 3 && !PawnController.getPlayer(3).getModel().isBankrupt)
                 {

@@ -321,7 +321,7 @@ public class TradeMenuScript : MonoBehaviour {
 
     void addHousedMark(Transform parent) {
         GameObject housedMark = Instantiate(housedPrefab);
-        housedMark.gameObject.name = "Housed";
+        housedMark.name = "Housed";
         housedMark.transform.parent = parent;
         housedMark.transform.localPosition = new Vector3(0, -0.24f, -0.1f);
         housedMark.transform.localScale = new Vector3(0.7f, 0.5f, 1);
@@ -330,7 +330,7 @@ public class TradeMenuScript : MonoBehaviour {
 
     void addMortgagedMark(Transform parent) {
         GameObject mortgagedMark = Instantiate(mortgagedPrefab);
-        mortgagedMark.gameObject.name = "Mortgaged";
+        mortgagedMark.name = "Mortgaged";
         mortgagedMark.transform.parent = parent;
         mortgagedMark.transform.localPosition = new Vector3(0, 0, -0.1f);
         mortgagedMark.transform.localScale = new Vector3(1, 1, 1);

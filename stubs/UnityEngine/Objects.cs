@@ -50,7 +50,6 @@ namespace UnityEngine {
 
 		public string tag { get; set; } = "Untagged";
 		public Transform transform => _transform;
-		public GameObject gameObject => this;
 		public bool activeSelf => _active;
 		public bool activeInHierarchy => _active && (_transform._parent == null || _transform._parent._go.activeInHierarchy);
 
